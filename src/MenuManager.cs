@@ -64,7 +64,7 @@ public class MenuManager : MonoBehaviour
             DailyRewardUnit daily = DailyReward.instance.getRewardIfReady();
             if (daily!= null) 
             {
-                if (daily.type == DailyRewardUnit.rewardType.COIN)
+                if (daily.type == DailyRewardType.Coins)
                 {
                     GlobalVariables.coins += daily.coins;
                     GlobalVariables.SaveCoins();

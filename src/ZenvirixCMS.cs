@@ -204,7 +204,7 @@ public class ZenvirixCMS : MonoBehaviour {
                                 c.GetComponent<MenuManager>().ResetChestRewardScreen();
                                 c.GetComponent<MenuManager>().PlayTransition();
 
-                                c.transform.Find("Menus/MachineScreen/GiftRewardButton/gift").gameObject.SetActive(false);
+                                c.transform.Find("Menus/MachineScreen/AnimationHolder/Body/GiftRewardButton/gift").gameObject.SetActive(false);
 
                                 break;
 
@@ -775,4 +775,68 @@ public class ZenvirixCMS : MonoBehaviour {
             Debug.Log("Error Contacting Android! StartInterstitialBeforeSplashFinished");
         }
     }
+}
+
+public enum Category
+{
+    Machines = 0,
+    Ramps = 1,
+    MachineBackgrounds = 2
+}
+
+public struct ChestReward
+{
+    public ChestRewardType type;
+    public Sprite sprite;
+    public int coins;
+}
+
+public enum Colors
+{
+    aqua = 0,
+    black = 1,
+    blue = 2,
+    brown = 3,
+    cyan = 4,
+    darkblue = 5,
+    fuchsia = 6,
+    green = 7,
+    grey = 8,
+    lightblue = 9,
+    lime = 10,
+    magenta = 11,
+    maroon = 12,
+    navy = 13,
+    olive = 14,
+    purple = 15,
+    red = 16,
+    silver = 17,
+    teal = 18,
+    white = 19,
+    yellow = 20
+}
+
+public enum DailyRewardType
+{
+    Coins = 0,
+    Item = 1
+}
+
+public enum ChestRewardType
+{
+    Coins = 0,
+    Item = 1
+}
+
+public enum UnlockType
+{
+    CoinUnlock = 0,
+    Video = 1
+}
+
+public enum VideoRewardType
+{
+    Coins = 0,
+    Customization = 1,
+    Chest = 2
 }

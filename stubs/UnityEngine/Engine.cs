@@ -269,7 +269,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name, as Unity sends its messages; a string argument is converted to the parameter's type.</summary>
-        internal static bool Message(MonoBehaviour target, string name, object value = null, bool convert = false)
+        internal static bool Message(MonoBehaviour target, string name, object value = null)
         {
             var method = FindMethod(target.GetType(), name);
             if (method == null) return false;
@@ -278,7 +278,7 @@ namespace UnityEngine
             if (parameters.Length == 1)
             {
                 var type = parameters[0].ParameterType;
-                args = new[] { convert && value is string s && type != typeof(string) ? Convert(s, type) : value };
+                args = new[] { value is string s && type != typeof(string) ? Convert(s, type) : value };
             }
             Guard(() => method.Invoke(target, args));
             return true;

@@ -13,7 +13,7 @@ namespace UnityEngine
         public virtual string name { get => objectName; set => objectName = value; }
 
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
-        public static void Destroy(Object obj) => Engine.DestroyAtEndOfFrame(obj as GameObject ?? (obj as Component)?.gameObject);
+        public static void Destroy(Object obj) => Engine.DestroyAtEndOfFrame(obj as GameObject);
         public static void DontDestroyOnLoad(Object target)
         {
             var t = (target as GameObject ?? ((Component)target).gameObject).transform;
@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
-                received |= Engine.Message(mb, methodName, value, true);
+                received |= Engine.Message(mb, methodName, value);
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }

@@ -70,7 +70,7 @@ namespace UnityEngine
         public static void LogError(object message) => Log("Error: " + message);
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {

@@ -70,9 +70,9 @@ public static class Scenes
         return go;
     }
 
-    static Material RendererAt(GameObject parent, string path, string material)
+    static void RendererAt(GameObject parent, string path, string material)
     {
-        return (With<MeshRenderer>(Node(parent, path)).material = new Material(material));
+        With<MeshRenderer>(Node(parent, path)).material = new Material(material);
     }
 
     static SpriteAndMaterial Option(string name, bool unlocked, UnlockType unlockType, int coins, int ramp = 0) =>

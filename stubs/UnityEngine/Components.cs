@@ -50,8 +50,8 @@ namespace UnityEngine
             public float motionTime;
         }
 
-        Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         Clip clip;
         float stateTime;
         int fired;
@@ -117,14 +117,6 @@ namespace UnityEngine
                 var e = playing.events[fired++];
                 gameObject.SendMessage(e.method, e.arg);
             }
-        }
-
-        internal override Component CloneFor(GameObject target)
-        {
-            var c = (Animator)base.CloneFor(target);
-            c.bools = new Dictionary<string, bool>(bools);
-            c.clips = new Dictionary<string, Clip>(clips);
-            return c;
         }
     }
 }

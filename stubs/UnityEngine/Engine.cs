@@ -93,9 +93,11 @@ namespace UnityEngine
             for (int i = (int)Math.Ceiling(seconds / FrameTime - 0.001); i > 0 && !hasQuit; i--) Frame();
         }
 
-        public static void Pause(bool paused)
+        public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
+
+        static void Broadcast(string message, object value = null)
         {
-            foreach (var mb in ActiveComponents().OfType<MonoBehaviour>().ToList()) Message(mb, "OnApplicationPause", paused);
+            foreach (var mb in ActiveComponents().OfType<MonoBehaviour>().ToList()) Message(mb, message, value);
         }
 
         /// <summary>OnApplicationQuit on every behaviour, then PlayerPrefs are written.</summary>
@@ -103,7 +105,7 @@ namespace UnityEngine
         {
             if (hasQuit) return;
             hasQuit = true;
-            foreach (var mb in ActiveComponents().OfType<MonoBehaviour>().ToList()) Message(mb, "OnApplicationQuit");
+            Broadcast("OnApplicationQuit");
             PlayerPrefs.Save();
         }
 
@@ -143,7 +145,7 @@ namespace UnityEngine
 
         static void SendTap(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) { Debug.Log("Tap: " + target + " is not active"); return; }
+            if (!target.activeInHierarchy) { Debug.Log("Tap: " + target + " is not active"); return; }
             foreach (var b in target.components.OfType<Behaviour>().ToList())
             {
                 if (!b.enabled) continue;

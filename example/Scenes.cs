@@ -188,7 +188,7 @@ public static class Scenes
         Node(soundButton, "On");
         Node(soundButton, "Off", false);
         ButtonAt(body, "CrossPromButton", mm.ShowStartInterstitial);
-        ButtonAt(body, "CustomizationButton");
+        ButtonAt(body, "CustomizationButton", () => mm.ShowMenu(customization), mm.HideGamePlayUI, () => mm.EnableObject(clickBlocker));
         Node(body, "Background");
         var logo = With<Image>(Node(body, "Logo"));
         logo.gameObject.AddComponent<Gradient>();

@@ -50,7 +50,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static string GetString(string key) => Values.TryGetValue(key, out var s) ? s : "";
         public static void SetString(string key, string value) => Values[key] = value;
-        public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllLines(FilePath, Values.Select(kv => kv.Key + "=" + kv.Value));
     }
 

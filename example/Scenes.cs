@@ -304,7 +304,6 @@ public static class Scenes
             var popUp = MenuAt(canvas, "PopUps/" + name, false);
             body = Node(popUp, "AnimationHolder/Body");
             TextAt(body, "HeaderHolder/TextHeader");
-            TextAt(body, "ContentHolder/TextBG/TextHeader");
             TextAt(body, "ContentHolder/TextBG/TextMessage");
             foreach (var button in name == "PopUpDialog" ? new[] { "ButtonYes", "ButtonNo" } : new[] { "ButtonClose" })
                 ButtonAt(body, "ButtonsHolder/" + button, () => mm.ClosePopUpMenu(popUp));

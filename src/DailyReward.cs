@@ -108,7 +108,7 @@ public class DailyReward : MonoBehaviour {
 
     private void SaveTimeToPrefs()
     {
-        PlayerPrefs.SetString("LastRewardTime", System.DateTime.Now.ToString());
+        PlayerPrefs.SetString("LastRewardTime", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
     }
 
@@ -137,7 +137,7 @@ public class DailyReward : MonoBehaviour {
 
         if (PlayerPrefs.HasKey("LastRewardTime"))
         {
-            System.DateTime lastReward = System.DateTime.Parse(PlayerPrefs.GetString("LastRewardTime"));
+            System.DateTime lastReward = System.DateTime.Parse(PlayerPrefs.GetString("LastRewardTime"), System.Globalization.CultureInfo.InvariantCulture);
             // A saved time in the future, for example after a clock change, leaves the reward not
             // ready.
             if (System.DateTime.Now > lastReward)
@@ -148,13 +148,13 @@ public class DailyReward : MonoBehaviour {
                 Debug.Log("Proslo minuta: " + (int)(System.DateTime.Now - lastReward).TotalMinutes);
                 if (resetable)
                 {
-                    // Between timeInHours and hoursToReset the streak continues; beyond
-                    // hoursToReset it restarts from day 0 but a reward is still given.
+                    // Between timeInHours and hoursToReset the streak continues; from
+                    // hoursToReset on it restarts from day 0 but a reward is still given.
                     if (hoursPassed >= timeInHours && hoursPassed < hoursToReset)
                     {
                         rewardReady = true;
                     }
-                    else if (hoursPassed > hoursToReset)
+                    else if (hoursPassed >= hoursToReset)
                     {
                         Debug.Log("Current day RESETED!");
                         rewardReady = true;
@@ -174,7 +174,7 @@ public class DailyReward : MonoBehaviour {
         {
             // First run: the clock starts now, so without firstStartReward the first reward
             // arrives after timeInHours.
-            PlayerPrefs.SetString("LastRewardTime", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("LastRewardTime", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             
             if (firstStartReward)
             {

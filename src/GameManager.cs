@@ -23,8 +23,8 @@ public class GameManager : MonoBehaviour {
     #endregion
     void Start()
     {
-        // The first instance survives scene loads; any later copy destroys its own GameObject,
-        // though the rest of Start still runs for it.
+        // The first instance survives scene loads; any later copy destroys its own GameObject and
+        // stops there, so it neither reloads the data nor listens for scene loads.
         if (Instance == null)
         {
             Instance = this;
@@ -33,6 +33,7 @@ public class GameManager : MonoBehaviour {
         else
         {
             Destroy(gameObject);
+            return;
         }
         LoadData();
         // The HUD objects are looked up by path, so they are refreshed every time the Main scene

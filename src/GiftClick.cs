@@ -104,9 +104,8 @@ public class GiftClick : MonoBehaviour {
     }
     public void ResetPosition()
     {
-        // A saved start of zero on x or y is treated as unset, so a chest really placed at x or y
-        // 0 is never restored.
-        if (startPosition.x != 0 && startPosition.y != 0)
+        // A start of zero is treated as unset: this chest has not been picked yet.
+        if (startPosition != Vector3.zero)
             transform.parent.position = startPosition;
     }
 }

@@ -316,7 +316,7 @@ public class MenuManager : MonoBehaviour
         // Sets both texts, then opens the pop-up; the title-only setter below writes text but does
         // not open it.
         transform.Find("PopUps/PopUpMessage/AnimationHolder/Body/HeaderHolder/TextHeader").GetComponent<Text>().text = messageTitleText;
-        transform.Find("PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextHeader").GetComponent<Text>().text = messageText;
+        transform.Find("PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage").GetComponent<Text>().text = messageText;
         ShowPopUpMenu(transform.Find("PopUps/PopUpMessage").gameObject);
     }
 
@@ -337,7 +337,7 @@ public class MenuManager : MonoBehaviour
     public void ShowPopUpDialog(string dialogTitleText, string dialogMessageText)
     {
         transform.Find("PopUps/PopUpDialog/AnimationHolder/Body/HeaderHolder/TextHeader").GetComponent<Text>().text = dialogTitleText;
-        transform.Find("PopUps/PopUpDialog/AnimationHolder/Body/ContentHolder/TextBG/TextHeader").GetComponent<Text>().text = dialogMessageText;
+        transform.Find("PopUps/PopUpDialog/AnimationHolder/Body/ContentHolder/TextBG/TextMessage").GetComponent<Text>().text = dialogMessageText;
         ShowPopUpMenu(transform.Find("PopUps/PopUpDialog").gameObject);
     }
 

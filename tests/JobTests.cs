@@ -70,6 +70,7 @@ public class JobTests : GameTest
         Game.Do("click " + MainMenu + "PlayButton", "wait 1", "click " + Machine + "coin", "wait 1");
         Assert.Equal("NOT ENOUGH COINS", Game.Text(Message));
         Assert.True(Game.IsOpen("Canvas/PopUps/PopUpMessage"));
+        Assert.Equal("You don't have enough coins", Game.Text("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage"));
         Assert.Equal("0", Game.Text(Coins));
         Assert.False(GameManager.Instance.processActive);
     }
@@ -181,6 +182,8 @@ public class JobTests : GameTest
     public void ChestReward_OpensAChestForTheVideo()
     {
         Game.Launch("Coins=4", Game.RewardTaken);
+        var slot = Game.Find(Chest + "Body/Slot2").transform;
+        var start = slot.position;
         Game.Do("click " + MainMenu + "PlayButton", "wait 1.5");
         Assert.True(Active(Machine + "GiftRewardButton/gift"));
         Game.Do("click " + Machine + "GiftRewardButton/gift/box", "wait 1.5");
@@ -202,6 +205,10 @@ public class JobTests : GameTest
             Assert.Contains(Game.Data.itemArrays.SelectMany(a => a.items), i => i.sprite == gift.sprite && i.unlocked);
             Assert.Equal("1", Game.Saved("UnSeen"));
         }
+
+        Game.Do("click " + Chest + "ContinueButton", "wait 3", "key Escape", "wait 1.5", "click " + MainMenu + "PlayButton", "wait 1.5",
+            "click " + Machine + "GiftRewardButton/gift/box", "wait 1.5");
+        Assert.Equal(start, slot.position);
     }
 
     [Fact]
@@ -343,7 +350,7 @@ public class JobTests : GameTest
         const string dialog = "Canvas/PopUps/PopUpDialog";
         mm.ShowPopUpDialog("Title", "Question");
         Assert.Equal("Title", Game.Text(dialog + "/AnimationHolder/Body/HeaderHolder/TextHeader"));
-        Assert.Equal("Question", Game.Text(dialog + "/AnimationHolder/Body/ContentHolder/TextBG/TextHeader"));
+        Assert.Equal("Question", Game.Text(dialog + "/AnimationHolder/Body/ContentHolder/TextBG/TextMessage"));
         Assert.True(Game.IsOpen(dialog));
         mm.ClosePopUpMenu(Game.Find(dialog));
         Game.Do("wait 1.1");
@@ -373,6 +380,12 @@ public class JobTests : GameTest
         mm.LoadScene("Main");
         Game.Do("wait 0.1");
         Assert.NotSame(canvas, Game.Find("Canvas"));
+
+        int coins = GlobalVariables.coins;
+        GameManager.Instance.AddCoins(5);
+        Game.Get<MenuManager>("Canvas").LoadScene("Splash");
+        Game.Do("wait 3");
+        Assert.Equal((coins + 5).ToString(), Game.Text(Coins));
     }
 
     [Fact]

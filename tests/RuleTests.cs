@@ -108,7 +108,10 @@ public class ErrorPathTests : GameTest
     {
         Game.Launch();
         string coins = Game.Saved("Coins");
-        Game.Relaunch();
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Game.Relaunch(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         Assert.False(Game.IsOpen("Canvas/PopUps/DailyReward"));
         Assert.Equal(coins, Game.Saved("Coins"));
         Assert.Equal("1", Game.Saved("CurrentDailyRewardDay"));

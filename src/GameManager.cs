@@ -292,7 +292,6 @@ public class GameManager : MonoBehaviour {
         int elementsPerArray = data.itemArrays[0].items.Count;
 
         PlayerPrefs.SetString("ElementsPerArray", elementsPerArray.ToString());
-        PlayerPrefs.Save();
 
         foreach (var item in data.itemArrays)
         {
@@ -346,10 +345,10 @@ public class GameManager : MonoBehaviour {
         PlayerPrefs.SetString("MachinesUnlocked", machinesUnlocked);
         PlayerPrefs.SetString("MachineBackgroundsUnlocked", machineBackgroundsUnlocked);
 
-        // Only ElementsPerArray is written with an explicit Save; these keys rely on a later Save
-        // or Unity's own flush at quit.
+        // Every key is written before the explicit Save, so the unlocks survive the app being killed.
         PlayerPrefs.SetString("Unlocked", unlocked);
         PlayerPrefs.SetString("SuperUnlocked", superUnlocked);
+        PlayerPrefs.Save();
     }
     public void SaveCustomMachine(int machineMatIndex)
     {

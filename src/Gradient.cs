@@ -58,9 +58,8 @@ public class Gradient : BaseMeshEffect
         for (int i = 0; i < count; i++)
         {
             UIVertex uiVertex = vertexList[i];
-            // If every vertex has the same height, the height is 0 and the lerp factor becomes
-            // NaN.
-            uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+            // If every vertex has the same height, the height is 0 and the vertex takes bottomColor.
+            uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y - bottomY) / uiElementHeight : 0f);
             vertexList[i] = uiVertex;
         }
     }

@@ -36,6 +36,9 @@ public class SoundManager : MonoBehaviour
     public AudioSource machineTurningOn;
 
 
+    // True while the background music fades out; Play_BackgroundMusic clears it, which ends the fade.
+    private bool musicFading;
+
     #endregion
 
     #region SingleTon
@@ -102,16 +105,19 @@ public class SoundManager : MonoBehaviour
     {
         if (backgroundMusic.clip != null && musicOn == 1)
         {
+            musicFading = false;
             backgroundMusic.Play();
         }
     }
 
     public void Stop_BackgroundMusic()
     {
-        if (backgroundMusic.clip != null && musicOn == 1)
+        if (backgroundMusic.clip != null && !musicFading)
         {
             // 0.005 is the volume step per frame, not seconds: from volume 1 the fade takes 200
-            // frames, about 3.3 seconds at 60 fps. When musicOn is 0 no fade starts.
+            // frames, about 3.3 seconds at 60 fps. The music fades out muted too, and a second
+            // request while it fades starts no other fade.
+            musicFading = true;
             StartCoroutine(FadeOut(this.backgroundMusic, 0.005f));
         }
     }
@@ -228,17 +234,20 @@ public class SoundManager : MonoBehaviour
 
         // MoveTowards never overshoots its target, so the volume lands on exactly 0 and this exact
         // comparison ends the loop.
-        while(sound.volume != 0f){
+        // A restart of the music ends the fade early and leaves it playing.
+        while(sound.volume != 0f && musicFading){
             sound.volume = Mathf.MoveTowards(sound.volume, 0, time);
             //restart coroutine on next frame
             yield return null;
         }
 
         //stops audio after done
-        sound.Stop();
+        if (musicFading)
+            sound.Stop();
         // Restoring the volume lets the next Play_BackgroundMusic start at the original level
         // instead of silent.
         sound.volume = originalVolume;
+        musicFading = false;
 
     }
     #endregion

@@ -60,7 +60,7 @@ public class MenuManager : MonoBehaviour
             GameObject.Find("3DScene").transform.Find("ramp0" + GameManager.Instance.data.activeRamp).gameObject.SetActive(true);
 
             // A null result means no reward is due now. Otherwise a coin reward is added to the
-            // balance and saved at once, and any other reward unlocks items by sprite.
+            // balance and saved at once, and any other reward unlocks items by sprite and saves them.
             DailyRewardUnit daily = DailyReward.instance.getRewardIfReady();
             if (daily!= null) 
             {
@@ -88,6 +88,7 @@ public class MenuManager : MonoBehaviour
                             array.superItem.unlocked = true;
                         }
                     }
+                    GameManager.Instance.SaveData();
                 }
             }
         

@@ -97,6 +97,7 @@ public static class Paths
     public const string Options = Customization + "Scroll CustomOptions/Viewport/Grid/";
     public const string Chest = "Canvas/Menus/ChestReward/AnimationHolder/";
     public const string Message = "Canvas/PopUps/PopUpMessage/AnimationHolder/Body/HeaderHolder/TextHeader";
+    public const string MessageText = "Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage";
     public const string Coins = Machine + "CoinsImageHolder/CoinsText";
 }
 

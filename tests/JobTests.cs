@@ -70,7 +70,7 @@ public class JobTests : GameTest
         Game.Do("click " + MainMenu + "PlayButton", "wait 1", "click " + Machine + "coin", "wait 1");
         Assert.Equal("NOT ENOUGH COINS", Game.Text(Message));
         Assert.True(Game.IsOpen("Canvas/PopUps/PopUpMessage"));
-        Assert.Equal("You don't have enough coins", Game.Text("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage"));
+        Assert.Equal("You don't have enough coins", Game.Text(MessageText));
         Assert.Equal("0", Game.Text(Coins));
         Assert.False(GameManager.Instance.processActive);
     }
@@ -360,7 +360,7 @@ public class JobTests : GameTest
         Assert.False(Active(dialog));
 
         mm.ShowPopUpMessageCustomMessageText("Body");
-        Assert.Equal("Body", Game.Text("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage"));
+        Assert.Equal("Body", Game.Text(MessageText));
         Assert.True(Game.IsOpen("Canvas/PopUps/PopUpMessage"));
 
         mm.ShowMenu(Game.Find("Canvas/Menus/ToysLibrary"));

@@ -1,5 +1,6 @@
 // The rules and error paths that the jobs rest on.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -108,10 +109,10 @@ public class ErrorPathTests : GameTest
     {
         Game.Launch();
         string coins = Game.Saved("Coins");
-        var culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try { Game.Relaunch(); }
-        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.False(Game.IsOpen("Canvas/PopUps/DailyReward"));
         Assert.Equal(coins, Game.Saved("Coins"));
         Assert.Equal("1", Game.Saved("CurrentDailyRewardDay"));

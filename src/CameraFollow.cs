@@ -13,7 +13,7 @@ public class CameraFollow : MonoBehaviour
     public bool followY;
     public bool followX;
     private Vector3 velocity = Vector3.zero;
-    private float fvelocity = 0;
+    private float fovVelocity = 0;
 
     private float distanceY;
     private float distanceX;
@@ -67,7 +67,7 @@ public class CameraFollow : MonoBehaviour
         }
 
         // FOV uses a two-second smooth time, slower than the one second used for position.
-        GetComponent<Camera>().fieldOfView = Mathf.SmoothDamp(GetComponent<Camera>().fieldOfView, relativeFOV, ref fvelocity, 2.0f);
+        GetComponent<Camera>().fieldOfView = Mathf.SmoothDamp(GetComponent<Camera>().fieldOfView, relativeFOV, ref fovVelocity, 2.0f);
 
         // Turns at most 0.1 degrees per frame, so the rate depends on frame rate; 60 fps gives 6
         // degrees per second.

@@ -20,9 +20,9 @@ public class CategoryElementClick : MonoBehaviour, IPointerClickHandler
         gameObject.GetComponent<Animator>().SetTrigger("Pressed");
         SoundManager.Instance.Play_ButtonClick();
         
-        Transform scrollBars = GameObject.Find("Canvas").transform.Find("Menus/CustomizationScreen/AnimationHolder/Body/Scroll CustomOptions");
+        Transform scrollView = GameObject.Find("Canvas").transform.Find("Menus/CustomizationScreen/AnimationHolder/Body/Scroll CustomOptions");
         Transform scrollContent = GameObject.Find("Canvas").transform.Find("Menus/CustomizationScreen/AnimationHolder/Body/Scroll CustomOptions/Viewport/Grid");
-        scrollBars.gameObject.SetActive(true);
+        scrollView.gameObject.SetActive(true);
 
         // Destroy takes effect at the end of the frame, so old and new children coexist in the
         // grid during this frame.

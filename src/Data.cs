@@ -58,30 +58,30 @@ public class Data : ScriptableObject{
 	/// times as likely as one with 1.
 	/// </summary>
 	void RandomItemUnlock(){
-		List<Item> unlockedItems = new List<Item>();
+		List<Item> weightedItems = new List<Item>();
 		foreach(ItemArray array in itemArrays){
 			foreach (Item it in array.items){
 				for(int i=0;i<it.probability;i++){
-					unlockedItems.Add(it);
+					weightedItems.Add(it);
 				}
 			}
 		}
 		// Throws if no item exists in any row, since the pool would be empty.
-		int random = Random.Range(0,unlockedItems.Count);
-		itemWon = unlockedItems[random];
+		int random = Random.Range(0,weightedItems.Count);
+		itemWon = weightedItems[random];
 		foreach(ItemArray array in itemArrays){
-			bool doit = false;
+			bool found = false;
 			foreach (Item it in array.items){
 				if(it == itemWon){
 					// unseenToys only counts first-time unlocks, so duplicates do not raise it.
 					if(it.unlocked == false)
 						GlobalVariables.unseenToys += 1;
 					it.unlocked = true;
-					doit = true;
+					found = true;
 					break;
 				}
 			}
-			if(doit == true)
+			if(found == true)
 				break;
 		}
 		itemWon.unlocked = true;

@@ -69,33 +69,33 @@ public class GameManager : MonoBehaviour {
     }
     public void UpdateCoinsText()
     {
-        GameObject coinText1 = GameObject.Find("Canvas").transform.Find("Menus/ToysLibrary/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
-        GameObject coinText2 = GameObject.Find("Canvas").transform.Find("Menus/MachineScreen/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
-        GameObject coinText3 = GameObject.Find("Canvas").transform.Find("Menus/CustomizationScreen/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
+        GameObject libraryCoinsText = GameObject.Find("Canvas").transform.Find("Menus/ToysLibrary/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
+        GameObject machineScreenCoinsText = GameObject.Find("Canvas").transform.Find("Menus/MachineScreen/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
+        GameObject customizationCoinsText = GameObject.Find("Canvas").transform.Find("Menus/CustomizationScreen/AnimationHolder/Body/CoinsImageHolder/CoinsText").gameObject;
 
-        coinText1.GetComponent<Text>().text = GlobalVariables.coins.ToString();
-        coinText2.GetComponent<Text>().text = GlobalVariables.coins.ToString();
-        coinText3.GetComponent<Text>().text = GlobalVariables.coins.ToString();
+        libraryCoinsText.GetComponent<Text>().text = GlobalVariables.coins.ToString();
+        machineScreenCoinsText.GetComponent<Text>().text = GlobalVariables.coins.ToString();
+        customizationCoinsText.GetComponent<Text>().text = GlobalVariables.coins.ToString();
     }
     public void UpdateUnSeenText()
     {
-        GameObject uSeenCount = GameObject.Find("Canvas").transform.Find("Menus/Menu/AnimationHolder/Body/LibraryButton/UnSeenCount").gameObject;
-        GameObject uSeenCountMachineScreen = GameObject.Find("Canvas").transform.Find("Menus/MachineScreen/AnimationHolder/Body/LibraryButton/UnSeenCount").gameObject;
+        GameObject menuUnseenCount = GameObject.Find("Canvas").transform.Find("Menus/Menu/AnimationHolder/Body/LibraryButton/UnSeenCount").gameObject;
+        GameObject machineScreenUnseenCount = GameObject.Find("Canvas").transform.Find("Menus/MachineScreen/AnimationHolder/Body/LibraryButton/UnSeenCount").gameObject;
 
         if (GlobalVariables.unseenToys > 0)
         {
-            uSeenCount.SetActive(true);
-            uSeenCount.transform.GetChild(0).GetComponent<Text>().text = GlobalVariables.unseenToys.ToString();
+            menuUnseenCount.SetActive(true);
+            menuUnseenCount.transform.GetChild(0).GetComponent<Text>().text = GlobalVariables.unseenToys.ToString();
 
 
-            uSeenCountMachineScreen.SetActive(true);
-            uSeenCountMachineScreen.transform.GetChild(0).GetComponent<Text>().text = GlobalVariables.unseenToys.ToString();
+            machineScreenUnseenCount.SetActive(true);
+            machineScreenUnseenCount.transform.GetChild(0).GetComponent<Text>().text = GlobalVariables.unseenToys.ToString();
         }
         else
         {
-            uSeenCount.SetActive(false);
+            menuUnseenCount.SetActive(false);
 
-            uSeenCountMachineScreen.SetActive(false);
+            machineScreenUnseenCount.SetActive(false);
         }
     }
     /// <summary>
@@ -578,14 +578,14 @@ public class GameManager : MonoBehaviour {
         {
             if (SceneManager.GetActiveScene().name == "Main")
             {
-                GameObject currentMenu = GameObject.Find("Canvas").gameObject;
-                GameObject Background = currentMenu.transform.Find("TransitionImage/Background").gameObject;
+                GameObject canvas = GameObject.Find("Canvas").gameObject;
+                GameObject background = canvas.transform.Find("TransitionImage/Background").gameObject;
                 switch (GameObject.Find("Canvas").GetComponent<MenuManager>().currentMenu.name)
                 {
                     case "Menu":
-                        if (currentMenu.transform.Find("PopUps/PopUpInterstitial").gameObject.activeSelf)
+                        if (canvas.transform.Find("PopUps/PopUpInterstitial").gameObject.activeSelf)
                         {
-                            currentMenu.GetComponent<MenuManager>().ClosePopUpMenu(currentMenu.transform.Find("PopUps/PopUpInterstitial").gameObject);
+                            canvas.GetComponent<MenuManager>().ClosePopUpMenu(canvas.transform.Find("PopUps/PopUpInterstitial").gameObject);
                         }
                         else
                         {
@@ -595,35 +595,35 @@ public class GameManager : MonoBehaviour {
                     case "MachineScreen":
                         // Going back is blocked while the machine is busy or a transition
                         // background is showing.
-                        if (!Instance.processActive && !Background.activeSelf)
+                        if (!Instance.processActive && !background.activeSelf)
                         {
                             GlobalVariables.menuToShow = GameObject.Find("Canvas").transform.transform.Find("Menus/Menu").gameObject;
-                            currentMenu.GetComponent<MenuManager>().PlayTransition();
-                            currentMenu.GetComponent<MenuManager>().StopInactivityTimer();
-                            currentMenu.GetComponent<MenuManager>().ShowCrossPromotionInterstitial(true);
-                            currentMenu.GetComponent<MenuManager>().ResetTutorial();
-                            currentMenu.GetComponent<MenuManager>().SetShowHomeInterstitial();
+                            canvas.GetComponent<MenuManager>().PlayTransition();
+                            canvas.GetComponent<MenuManager>().StopInactivityTimer();
+                            canvas.GetComponent<MenuManager>().ShowCrossPromotionInterstitial(true);
+                            canvas.GetComponent<MenuManager>().ResetTutorial();
+                            canvas.GetComponent<MenuManager>().SetShowHomeInterstitial();
 
                         }
                         break;
                     case "OpenEggScreen":
                         break;
                     case "ToysLibrary":
-                        if (!Background.activeSelf)
+                        if (!background.activeSelf)
                         {
-                            currentMenu.GetComponent<MenuManager>().CloseMenu(currentMenu.transform.Find("Menus/ToysLibrary").gameObject);
-                            currentMenu.GetComponent<MenuManager>().ResetUnSeenToysNumber();
+                            canvas.GetComponent<MenuManager>().CloseMenu(canvas.transform.Find("Menus/ToysLibrary").gameObject);
+                            canvas.GetComponent<MenuManager>().ResetUnSeenToysNumber();
                             GameObject.Find("ClickBlocker").SetActive(false);
-                            currentMenu.GetComponent<MenuManager>().LoadMenuFromGlobalVariables();
+                            canvas.GetComponent<MenuManager>().LoadMenuFromGlobalVariables();
                         }
                         break;
 
                     case "CustomizationScreen":
-                        if (!Background.activeSelf)
+                        if (!background.activeSelf)
                         {
-                            currentMenu.GetComponent<MenuManager>().CloseMenu(currentMenu.transform.Find("Menus/CustomizationScreen").gameObject);
-                            currentMenu.GetComponent<MenuManager>().ShowMenu(currentMenu.transform.Find("Menus/MachineScreen").gameObject);
-                            currentMenu.GetComponent<MenuManager>().ShowGamePlayUI();
+                            canvas.GetComponent<MenuManager>().CloseMenu(canvas.transform.Find("Menus/CustomizationScreen").gameObject);
+                            canvas.GetComponent<MenuManager>().ShowMenu(canvas.transform.Find("Menus/MachineScreen").gameObject);
+                            canvas.GetComponent<MenuManager>().ShowGamePlayUI();
                             GameObject.Find("ClickBlocker").SetActive(false);
 
                         }

@@ -3,20 +3,20 @@ using UnityEngine.UI;
 
 public class Menu : MonoBehaviour
 {
-    Animator _animtor;
+    Animator _animator;
 
     /// <summary>
     /// Open state is kept in the Animator's IsOpen bool, not in a field.
     /// </summary>
     public bool IsOpen
     {
-        get { return _animtor.GetBool("IsOpen"); }
-        set { _animtor.SetBool("IsOpen", value); }
+        get { return _animator.GetBool("IsOpen"); }
+        set { _animator.SetBool("IsOpen", value); }
     }
 
     public void Awake()
     {
-        _animtor = GetComponent<Animator>();
+        _animator = GetComponent<Animator>();
         var rect = GetComponent<RectTransform>();
         // Stretches the menu to fill its parent by zeroing both offsets.
         rect.offsetMin = rect.offsetMax = new Vector2(0, 0);

@@ -121,18 +121,18 @@ public class MenuManager : MonoBehaviour
                 }
             }
 
-            GameObject gameObject = GameObject.Find("Canvas");
+            GameObject canvas = GameObject.Find("Canvas");
 	        // Only a value of exactly 1 shows the On icon; any other value shows Off. MuteUnmute
 	        // keeps these same two icons in step after each toggle.
 	        if(SoundManager.soundOn == 1)
 	        {
-                gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(true);
-                gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(false);
+                canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(true);
+                canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(false);
 	        }
 	        else
 	        {
-                gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(false);
-                gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(true);
+                canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(false);
+                canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(true);
 	        }
 
             // Hides the banner object once the native banner flag is set. GameObject.Find only
@@ -164,24 +164,24 @@ public class MenuManager : MonoBehaviour
     /// Calls SetActive only when the state actually changes, and ignores a null argument;
     /// DisableObject follows the same rules.
     /// </summary>
-    public void EnableObject (GameObject gameObject)
+    public void EnableObject (GameObject target)
 	{
-		if(gameObject != null)
+		if(target != null)
 		{
-			if (!gameObject.activeSelf)
+			if (!target.activeSelf)
 			{
-				gameObject.SetActive (true);
+				target.SetActive (true);
 			}
 		}
 	}  
 
-	public void DisableObject (GameObject gameObject)
+	public void DisableObject (GameObject target)
 	{
-		if(gameObject != null)
+		if(target != null)
 		{
-			if (gameObject.activeSelf)
+			if (target.activeSelf)
 			{
-				gameObject.SetActive (false);
+				target.SetActive (false);
 			}
 		}
 	} 
@@ -416,20 +416,20 @@ public class MenuManager : MonoBehaviour
         // cleared, the ramp, coin, machine and egg bowl are shown again, and Rebind sends each
         // animator back to its default state.
         GameManager.Instance.eggDroped = false;
-        GameObject gameObject = GameObject.Find("Canvas");
+        GameObject canvas = GameObject.Find("Canvas");
         GameObject gameObject3D = GameObject.Find("3DScene");
         gameObject3D.transform.Find("ramp0" + GameManager.Instance.data.activeRamp).gameObject.SetActive(true);
-        gameObject.transform.Find("Menus/MachineScreen/AnimationHolder/Body/coin").gameObject.GetComponent<MeshRenderer>().enabled = true;
-        gameObject.transform.Find("Menus/MachineScreen/AnimationHolder/Body/coin").GetComponent<Animator>().Rebind();
+        canvas.transform.Find("Menus/MachineScreen/AnimationHolder/Body/coin").gameObject.GetComponent<MeshRenderer>().enabled = true;
+        canvas.transform.Find("Menus/MachineScreen/AnimationHolder/Body/coin").GetComponent<Animator>().Rebind();
         GameManager.Instance.processActive = false;
         gameObject3D.transform.Find("bowlEggs").GetComponent<Animator>().Rebind();
-        gameObject.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/egg_main").GetComponent<Animator>().Rebind();
-        gameObject.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/ToyFigure").GetComponent<Animator>().Rebind();
+        canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/egg_main").GetComponent<Animator>().Rebind();
+        canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/ToyFigure").GetComponent<Animator>().Rebind();
         // A zero size keeps the toy figure invisible until something sizes it again.
-        gameObject.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/ToyFigure").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
-        gameObject.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/Glow").gameObject.SetActive(false);
+        canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/ToyFigure").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
+        canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/Glow").gameObject.SetActive(false);
         // Calls through the MenuManager on Canvas, so Canvas must carry this component.
-        gameObject.GetComponent<MenuManager>().ShowGamePlayUI();
+        canvas.GetComponent<MenuManager>().ShowGamePlayUI();
         gameObject3D.transform.Find("2ndCamera").GetComponent<CameraFollow>().Reset();
         gameObject3D.transform.Find("machine").gameObject.SetActive(true);
         gameObject3D.transform.Find("bowlEggs").gameObject.SetActive(true);
@@ -440,17 +440,17 @@ public class MenuManager : MonoBehaviour
         // Prepares the chest screen for a new pick: the gift image is shrunk and hidden, the coin
         // and multiplier are hidden, each chest is moved back into place and shakes again, and
         // clicks are allowed again.
-        GameObject gameObject = GameObject.Find("Canvas");
-        Transform tranform = gameObject.transform.Find("Menus/ChestReward/AnimationHolder");
-        tranform.Find("GiftImage").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
-        tranform.Find("GiftImage").gameObject.SetActive(false);
-        tranform.Find("CoinHolder").GetComponent<Animator>().Play("CoinHide");
-        tranform.GetComponent<Animator>().Play("New State");
-        tranform.Find("CoinMultiplierImage").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
+        GameObject canvas = GameObject.Find("Canvas");
+        Transform animationHolder = canvas.transform.Find("Menus/ChestReward/AnimationHolder");
+        animationHolder.Find("GiftImage").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
+        animationHolder.Find("GiftImage").gameObject.SetActive(false);
+        animationHolder.Find("CoinHolder").GetComponent<Animator>().Play("CoinHide");
+        animationHolder.GetComponent<Animator>().Play("New State");
+        animationHolder.Find("CoinMultiplierImage").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
 
         // Each child of Body must have a first child that carries both an Animator and a
         // GiftClick.
-        foreach (Transform child in tranform.Find("Body"))
+        foreach (Transform child in animationHolder.Find("Body"))
         {
             child.GetChild(0).GetComponent<Animator>().Play("shake");
             child.GetChild(0).GetComponent<GiftClick>().ResetPosition();
@@ -507,17 +507,17 @@ public class MenuManager : MonoBehaviour
     {
         // Turning the object off and then on again restarts whatever it runs on enable, even if it
         // was already active.
-        GameObject gameObject = GameObject.Find("Canvas");
-        gameObject.transform.Find("TransitionImage").gameObject.SetActive(false);
-        gameObject.transform.Find("TransitionImage").gameObject.SetActive(true);
+        GameObject canvas = GameObject.Find("Canvas");
+        canvas.transform.Find("TransitionImage").gameObject.SetActive(false);
+        canvas.transform.Find("TransitionImage").gameObject.SetActive(true);
     }
 
     public void ResetTutorial()
     {
-        GameObject gameObject = GameObject.Find("Canvas");
+        GameObject canvas = GameObject.Find("Canvas");
         // Rebind sends both tutorial-hand animators back to their start state.
-        gameObject.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/TutorialHand").GetComponent<Animator>().Rebind();
-        gameObject.transform.Find("Menus/MachineScreen/AnimationHolder/Body/TutorialHand").GetComponent<Animator>().Rebind();
+        canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/TutorialHand").GetComponent<Animator>().Rebind();
+        canvas.transform.Find("Menus/MachineScreen/AnimationHolder/Body/TutorialHand").GetComponent<Animator>().Rebind();
     }
 
     public void SetMenuInGlobalVariables(GameObject menu)

@@ -9,18 +9,18 @@ public class MuteUnmute : MonoBehaviour, IPointerClickHandler
 {
     public void OnPointerClick(PointerEventData eventData)
     {
-        GameObject gameObject = GameObject.Find("Canvas");
+        GameObject canvas = GameObject.Find("Canvas");
         SoundManager.Instance.MuteUnmute();
         // Uses the same rule as MenuManager.Start: only a value of 1 counts as on.
         if(SoundManager.soundOn == 1)
 	    {
-            gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(true);
-            gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(false);
+            canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(true);
+            canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(false);
 	    }
 	    else
 	    {
-            gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(false);
-            gameObject.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(true);
+            canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/On").gameObject.SetActive(false);
+            canvas.transform.Find("Menus/Menu/AnimationHolder/Body/SoundButton/Off").gameObject.SetActive(true);
 	    }
     }
 }

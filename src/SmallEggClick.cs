@@ -35,10 +35,10 @@ public class SmallEggClick : MonoBehaviour
             // Stopping and then starting the inactivity timer restarts its count from this tap.
             GameManager.Instance.StopInactivityTimer();
             GameManager.Instance.StartInactivityTimer();
-            GameObject fatherFoil = canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/egg_main/foil").gameObject;
-            fatherFoil.transform.Find("grp_foil_bot/foil_bot").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
-            fatherFoil.transform.Find("grp_foil_mid/foil_mid").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
-            fatherFoil.transform.Find("grp_foil_top/foil_top").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
+            GameObject foil = canvas.transform.Find("Menus/OpenEggScreen/AnimationHolder/Body/egg_main/foil").gameObject;
+            foil.transform.Find("grp_foil_bot/foil_bot").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
+            foil.transform.Find("grp_foil_mid/foil_mid").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
+            foil.transform.Find("grp_foil_top/foil_top").GetComponent<Renderer>().material = GameManager.Instance.data.currentEggFoil;
             canvas.GetComponent<MenuManager>().PlayTransition();
             // The flag is cleared at the end, so a second tap does nothing until another egg
             // drops.

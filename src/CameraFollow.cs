@@ -80,8 +80,8 @@ public class CameraFollow : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        transform.position = GameObject.Find("Main Camera").gameObject.transform.position;
-        transform.rotation = GameObject.Find("Main Camera").gameObject.transform.rotation;
+        transform.position = GameObject.Find("Main Camera").transform.position;
+        transform.rotation = GameObject.Find("Main Camera").transform.rotation;
     }
 
 

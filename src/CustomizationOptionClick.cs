@@ -20,9 +20,9 @@ public class CustomizationOptionClick : MonoBehaviour, IPointerClickHandler {
 				if(spriteMaterial.unlocked){
 					// The same material goes to the body, coin slot and start handle so the three
 					// parts always match.
-					machine.transform.Find("main1").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
-					machine.transform.Find("coinSlot").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
-					machine.transform.Find("startHandle_anim/startHandle").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
+					machine.transform.Find("main1").GetComponent<Renderer>().material = spriteMaterial.material;
+					machine.transform.Find("coinSlot").GetComponent<Renderer>().material = spriteMaterial.material;
+					machine.transform.Find("startHandle_anim/startHandle").GetComponent<Renderer>().material = spriteMaterial.material;
 					// The saved value is the option's position in data.machines, so reordering
 					// that list changes which look a saved index restores.
 					GameManager.Instance.SaveCustomMachine(GameManager.Instance.data.machines.IndexOf(spriteMaterial));
@@ -61,7 +61,7 @@ public class CustomizationOptionClick : MonoBehaviour, IPointerClickHandler {
 				if(spriteMaterial.unlocked){
 					// The backdrop is a single renderer, unlike the machine which spans three
 					// parts.
-					machine.transform.Find("machineBackdrop").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
+					machine.transform.Find("machineBackdrop").GetComponent<Renderer>().material = spriteMaterial.material;
 					Debug.Log(GameManager.Instance.data.MachineBackgrounds.IndexOf(spriteMaterial));
 					GameManager.Instance.SaveMachineBg(GameManager.Instance.data.MachineBackgrounds.IndexOf(spriteMaterial));
 				}else if(spriteMaterial.unlockType == UnlockType.Video){
@@ -137,9 +137,9 @@ public class CustomizationOptionClick : MonoBehaviour, IPointerClickHandler {
 		GameObject machine = GameObject.Find("3DScene/machine");
 		gameObject.transform.FindChild("VideoOrCoins").gameObject.SetActive(false);
 		gameObject.transform.FindChild("Price").gameObject.SetActive(false);
-		machine.transform.Find("main1").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
-		machine.transform.Find("coinSlot").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
-		machine.transform.Find("startHandle_anim/startHandle").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
+		machine.transform.Find("main1").GetComponent<Renderer>().material = spriteMaterial.material;
+		machine.transform.Find("coinSlot").GetComponent<Renderer>().material = spriteMaterial.material;
+		machine.transform.Find("startHandle_anim/startHandle").GetComponent<Renderer>().material = spriteMaterial.material;
 		GameManager.Instance.SaveCustomMachine(GameManager.Instance.data.machines.IndexOf(spriteMaterial));
 	}
 
@@ -150,7 +150,7 @@ public class CustomizationOptionClick : MonoBehaviour, IPointerClickHandler {
 		GameObject machine = GameObject.Find("3DScene/machine");
 		gameObject.transform.FindChild("VideoOrCoins").gameObject.SetActive(false);
 		gameObject.transform.FindChild("Price").gameObject.SetActive(false);
-		machine.transform.Find("machineBackdrop").GetComponent<Renderer>().material = gameObject.GetComponent<CustomizationOptionClick>().spriteMaterial.material;
+		machine.transform.Find("machineBackdrop").GetComponent<Renderer>().material = spriteMaterial.material;
 		GameManager.Instance.SaveMachineBg(GameManager.Instance.data.MachineBackgrounds.IndexOf(spriteMaterial));
 	}
 

@@ -578,7 +578,7 @@ public class GameManager : MonoBehaviour {
         {
             if (SceneManager.GetActiveScene().name == "Main")
             {
-                GameObject canvas = GameObject.Find("Canvas").gameObject;
+                GameObject canvas = GameObject.Find("Canvas");
                 GameObject background = canvas.transform.Find("TransitionImage/Background").gameObject;
                 switch (GameObject.Find("Canvas").GetComponent<MenuManager>().currentMenu.name)
                 {
@@ -597,7 +597,7 @@ public class GameManager : MonoBehaviour {
                         // background is showing.
                         if (!Instance.processActive && !background.activeSelf)
                         {
-                            GlobalVariables.menuToShow = GameObject.Find("Canvas").transform.transform.Find("Menus/Menu").gameObject;
+                            GlobalVariables.menuToShow = GameObject.Find("Canvas").transform.Find("Menus/Menu").gameObject;
                             canvas.GetComponent<MenuManager>().PlayTransition();
                             canvas.GetComponent<MenuManager>().StopInactivityTimer();
                             canvas.GetComponent<MenuManager>().ShowCrossPromotionInterstitial(true);

@@ -22,13 +22,13 @@ public class GiftClick : MonoBehaviour {
 
     public IEnumerator MoveToCenter()
     {
-        startPosition = new Vector3(transform.parent.position.x, transform.parent.position.y, transform.parent.position.z);
+        startPosition = transform.parent.position;
         // Loops until the position matches exactly; SmoothDamp usually gets there, but a tiny
         // leftover gap keeps the loop running. The very short wait means about one step per frame.
         while (transform.parent.position != center.position)
         {
             transform.parent.position = Vector3.SmoothDamp(transform.parent.position, center.position, ref velocity, 0.5f);
-            transform.parent.rotation = Quaternion.RotateTowards(transform.parent.rotation, new Quaternion(center.rotation.x, center.rotation.y, center.rotation.z, center.rotation.w), 0.8f);
+            transform.parent.rotation = Quaternion.RotateTowards(transform.parent.rotation, center.rotation, 0.8f);
 
             yield return new WaitForSeconds(0.00001f);
         }

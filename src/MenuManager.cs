@@ -243,7 +243,7 @@ public class MenuManager : MonoBehaviour
             currentMenu.IsOpen = false;
         }
 
-        menu.gameObject.SetActive(true);
+        menu.SetActive(true);
         currentMenu = menu.GetComponent<Menu>();
         currentMenu.IsOpen = true;
     }
@@ -266,7 +266,7 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     public void ShowPopUpMenu(GameObject menu)
     {
-        menu.gameObject.SetActive(true);
+        menu.SetActive(true);
         currentPopUpMenu = menu.GetComponent<Menu>();
         currentPopUpMenu.IsOpen = true;
     }

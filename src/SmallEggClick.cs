@@ -21,14 +21,14 @@ public class SmallEggClick : MonoBehaviour
             environment.transform.Find("machine").gameObject.SetActive(false);
             environment.transform.Find("bowlEggs").gameObject.SetActive(false);
             // The ramp name is built from the active ramp number, so only that one ramp is hidden.
-            environment.transform.Find("ramp0" + (GameManager.Instance.data.activeRamp).ToString()).gameObject.SetActive(false);
+            environment.transform.Find("ramp0" + GameManager.Instance.data.activeRamp.ToString()).gameObject.SetActive(false);
             canvas.transform.Find("Menus/MachineScreen/AnimationHolder/Body/coin").GetComponent<MeshRenderer>().enabled = false;
             // Playing the idle state and then rebinding resets the roll animator, so the next drop
             // starts from its first frame.
             environment.transform.Find("egg_sim_roll").GetComponent<Animator>().Play("New State");
             environment.transform.Find("egg_sim_roll").GetComponent<Animator>().Rebind();
             GlobalVariables.menuToShow = menu.gameObject;
-            GameObject.Find("2ndCamera").gameObject.SetActive(false);
+            GameObject.Find("2ndCamera").SetActive(false);
             canvas.transform.Find("ZenvirixBanner").GetComponent<UnityEngine.UI.Button>().enabled = true;
             GameManager.Instance.currentTutorialIndex = 3;
             GameObject.Find("Canvas").transform.Find("Menus/MachineScreen/AnimationHolder/Body/TutorialHand").GetComponent<Animator>().Play("Empty");

@@ -21,7 +21,7 @@ public class SuperElementUnlockOnClick : MonoBehaviour, IPointerClickHandler
     {
         SoundManager.Instance.Play_ButtonClick();
         GameObject canvas = GameObject.Find("Canvas");
-        GameObject popUpWatchVideo = (canvas.transform.Find("PopUps/PopUpWatchVideo")).gameObject;
+        GameObject popUpWatchVideo = canvas.transform.Find("PopUps/PopUpWatchVideo").gameObject;
 
         // The popup is shared, so old listeners are cleared first; otherwise each tap would add
         // another handler to the same buttons.

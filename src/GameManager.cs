@@ -580,7 +580,7 @@ public class GameManager : MonoBehaviour {
             {
                 GameObject canvas = GameObject.Find("Canvas");
                 GameObject background = canvas.transform.Find("TransitionImage/Background").gameObject;
-                switch (GameObject.Find("Canvas").GetComponent<MenuManager>().currentMenu.name)
+                switch (canvas.GetComponent<MenuManager>().currentMenu.name)
                 {
                     case "Menu":
                         if (canvas.transform.Find("PopUps/PopUpInterstitial").gameObject.activeSelf)
@@ -597,7 +597,7 @@ public class GameManager : MonoBehaviour {
                         // background is showing.
                         if (!Instance.processActive && !background.activeSelf)
                         {
-                            GlobalVariables.menuToShow = GameObject.Find("Canvas").transform.Find("Menus/Menu").gameObject;
+                            GlobalVariables.menuToShow = canvas.transform.Find("Menus/Menu").gameObject;
                             canvas.GetComponent<MenuManager>().PlayTransition();
                             canvas.GetComponent<MenuManager>().StopInactivityTimer();
                             canvas.GetComponent<MenuManager>().ShowCrossPromotionInterstitial(true);
